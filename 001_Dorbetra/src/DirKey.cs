@@ -9,6 +9,15 @@ namespace Dorbetra
     /// </summary>
     class DirKey : RectangularKeyWithGraphics
     {
+        public struct ARROW
+        {
+            public readonly static int
+                LEFT = 0,
+                UP = 1,
+                RIGHT = 2,
+                DOWN = 3;
+        };
+
         protected int direction;    // 0,1,2,3 = <,^,>,V
         public DirKey(int dir)
         {

@@ -73,9 +73,35 @@ namespace Dorbetra
             set { HighlightBrush = new SolidBrush(value); }
         }
 
+        /// <summary>
+        /// Setting the colour also makes one border pen and one shape brush per border layer, as
+        /// shades of it that go from the colour towards white on a dark colour and towards black
+        /// on a light one, layer 0 nearest the colour.
+        /// </summary>
         public Color BackColor
         {
             get { return _BackColor; }
+            set
+            {
+                _BackColor = value;
+                double h, s, l;
+                RGB2HSL(value.R, value.G, value.B, out h, out s, out l);
+                Color target = (l > 0.5) ? Color.Black : Color.White;
+
+                borderPens = new Pen[BorderWidth];
+                shapeBrushes = new SolidBrush[BorderWidth];
+                for (int i = 0; i < BorderWidth; ++i)
+                {
+                    // With BorderWidth 2 the layers lie 40% and 80% of the way to the target.
+                    double f = 0.8 * (i + 1) / BorderWidth;
+                    Color shade = Color.FromArgb(
+                        (int)(value.R + (target.R - value.R) * f),
+                        (int)(value.G + (target.G - value.G) * f),
+                        (int)(value.B + (target.B - value.B) * f));
+                    borderPens[i] = new Pen(shade);
+                    shapeBrushes[i] = new SolidBrush(shade);
+                }
+            }
         }
 
         /// <summary>

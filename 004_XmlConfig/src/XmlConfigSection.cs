@@ -126,6 +126,17 @@ namespace XmlConfig
 			Element.InnerText = Text;
 		}
 
+		// Text of a param, null when there is none of that name
+		public string GetParam( string Name)
+		{
+			XmlElement Element = this.FindParam( Name);
+			if( Element == null)
+			{
+				return null;
+			}
+			return Element.InnerText;
+		}
+
 		public void CreateParam( string ParamName)
 		{
 			XmlAttribute attribute;

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace XmlConfig
+{
+	/// <summary>
+	/// The sections that XmlConfigSection.GetSectionsList finds, in document order.
+	/// </summary>
+	public class XmlConfigSectionsList : List<XmlConfigSection>
+	{
+	}
+}
