@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -58,6 +60,46 @@ namespace Dorbetra.Tests
         public static KeyBase Key(DorbetraMain main, int scanCode)
         {
             return Field<KeyBase[]>(main, "keyControls")[scanCode];
+        }
+
+        private struct KEYBDINPUT
+        {
+            public ushort wVk, wScan;
+            public uint dwFlags, time;
+            public UIntPtr dwExtraInfo;
+        }
+
+        private struct INPUT
+        {
+            public uint type;
+            public KEYBDINPUT ki;
+            public uint padding1, padding2;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern uint SendInput(uint nInputs, INPUT[] pInputs, int cbSize);
+
+        /// <summary>Sends one key going down or up by its scan code, 0xE0xx for an extended key.</summary>
+        public static void SendKey(int scanCode, bool down)
+        {
+            INPUT[] input = new INPUT[1];
+            input[0].type = 1;
+            input[0].ki.wScan = (ushort)(scanCode & 0xFF);
+            input[0].ki.dwFlags = 0x0008u | (scanCode > 0xFF ? 0x0001u : 0) | (down ? 0 : 0x0002u);
+            SendInput(1, input, Marshal.SizeOf(typeof(INPUT)));
+        }
+
+        public static void PressKeys(params int[] scanCodes)
+        {
+            foreach (int scanCode in scanCodes)
+                SendKey(scanCode, true);
+            for (int i = scanCodes.Length - 1; i >= 0; --i)
+                SendKey(scanCodes[i], false);
+        }
+
+        public static Color Shown(KeyBase key)
+        {
+            return Field<SolidBrush>(key, "backBrush").Color;
         }
 
         public static T Field<T>(object target, string name)
