@@ -23,7 +23,8 @@ namespace Zenvania.Controls
 
         private void ShowImage(int index)
         {
-            if (images != null)
+            // A click that closes the form disposes the list before the mouse-up comes.
+            if (images != null && index < images.Images.Count)
                 Image = images.Images[index];
         }
 
