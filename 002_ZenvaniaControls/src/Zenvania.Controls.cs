@@ -5,9 +5,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
+using Zenvania.Controls.Design;
 
 namespace Zenvania.Controls
 {
+    [Designer(typeof(ListViewDesigner))]
     public class ListView : System.Windows.Forms.UserControl
     {
         [DllImport("user32.dll")] private static extern bool ShowScrollBar(IntPtr hWnd, int wBar, bool bShow); 

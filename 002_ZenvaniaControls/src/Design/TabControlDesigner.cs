@@ -175,8 +175,9 @@ namespace Zenvania.Controls.Design
             foreach (Control c in _tc.Controls)
             {
                 // The indexer overwrites, so pages that share a name do not throw the way
-                // Hashtable.Add would.
-                h[c.Name] = null;
+                // Hashtable.Add would. A sited page's name is its site's, which is where Mono
+                // keeps it.
+                h[c.Site != null ? c.Site.Name : c.Name] = null;
             }
 
             // Now walk from 1..n until we find a value not in use.
