@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,10 +14,8 @@ namespace Dorbetra.Tests
         [Fact]
         public void APressedKeyIsHighlightedAndFadesBackOnRelease()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 KeyBase a = Ui.Key(main, A);
                 Ui.SendKey(A, true);
                 Ui.Pump(300);
@@ -29,17 +26,14 @@ namespace Dorbetra.Tests
                 Assert.NotEqual(KeyColour, Ui.Shown(a).ToArgb());
                 Ui.Pump(900);
                 Assert.Equal(KeyColour, Ui.Shown(a).ToArgb());
-                main.Close();
             });
         }
 
         [Fact]
         public void ShiftAndCapsLockRelabelTheLayoutKeysOnly()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 KeyBase a = Ui.Key(main, A), one = Ui.Key(main, One), f1 = Ui.Key(main, 0x3B);
                 Ui.SendKey(LShift, true);
                 Assert.Equal(new[] { "A", "!", "F1" }, new[] { a.Text, one.Text, f1.Text });
@@ -58,17 +52,14 @@ namespace Dorbetra.Tests
                     Ui.PressKeys(CapsLock);
                 }
                 Assert.Equal("a", a.Text);
-                main.Close();
             });
         }
 
         [Fact]
         public void CtrlAltShiftZTogglesClickThroughAndTheTitleBar()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 Control titlePanel = Ui.Field<Control>(main, "titlePanel");
                 Assert.True(main.Transparent);
                 Ui.PressKeys(LCtrl, LAlt, LShift, Z);
@@ -83,17 +74,14 @@ namespace Dorbetra.Tests
                 Ui.PressKeys(LCtrl, LAlt, Z);
                 Ui.PressKeys(LShift, LAlt, Z);
                 Assert.True(main.Transparent);
-                main.Close();
             });
         }
 
         [Fact]
         public void VirtualKeyboardModeIsToggledFromTheTraySavedAndSendsClickedKeys()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 ToolStripMenuItem item = Ui.Field<ToolStripMenuItem>(main, "showTitlebarToolStripMenuItem");
                 item.PerformClick();
                 Assert.True(main.VirtualKeyboardMode);
@@ -102,7 +90,6 @@ namespace Dorbetra.Tests
                 menu.Show(0, 0);
                 Assert.True(item.Checked);
                 menu.Close();
-                main.Close();
             });
             Ui.Run(() =>
             {
@@ -121,10 +108,8 @@ namespace Dorbetra.Tests
         [Fact]
         public void AnExtendedKeyReachesItsOwnKeyAndAKeyOutsideTheLayoutChangesNothing()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 Ui.SendKey(0xE048, true);
                 Assert.Equal(Color.Black.ToArgb(), Ui.Shown(Ui.Key(main, 0xE048)).ToArgb());
                 Assert.Equal(KeyColour, Ui.Shown(Ui.Key(main, 0x48)).ToArgb());
@@ -138,7 +123,6 @@ namespace Dorbetra.Tests
                         Assert.Equal(KeyColour, Ui.Shown(key).ToArgb());
                 }
                 Ui.SendKey(0x56, false);
-                main.Close();
             });
         }
     }

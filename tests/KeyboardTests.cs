@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,10 +10,8 @@ namespace Dorbetra.Tests
         [Fact]
         public void StartLaysOutTheStandardKeysScaledToTheWindowInTheKeyboardColour()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 Control q = Ui.Key(main, 0x10), w = Ui.Key(main, 0x11), enter = Ui.Key(main, 0x1C);
                 Assert.True(w.Visible && w.Parent.Visible);
                 Assert.Equal("w", w.Text);
@@ -28,20 +25,16 @@ namespace Dorbetra.Tests
                 Assert.False(Ui.Key(main, 0x47).Parent.Visible);
                 Assert.Equal(Color.FromArgb(127, 127, 127).ToArgb(), w.Parent.BackColor.ToArgb());
                 Assert.Equal(Color.FromArgb(127, 127, 127).ToArgb(), Ui.Field<SolidBrush>(w, "backBrush").Color.ToArgb());
-                main.Close();
             });
         }
 
         [Fact]
         public void WithoutAConfigFileTheDefaultsAreWrittenAndSavedOnClose()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 Assert.Equal(SystemInformation.WorkingArea.Width * 2 / 3, main.Width);
                 Assert.Equal(0.6, main.Opacity, 2);
-                main.Close();
             });
             XmlConfig.XmlConfigFile cfg = new XmlConfig.XmlConfigFile();
             cfg.Load("Dorbetra");
@@ -91,15 +84,13 @@ namespace Dorbetra.Tests
         [Fact]
         public void TheLayoutParserSkipsUnknownKeyTypesAndSections()
         {
-            File.Delete(Ui.ConfigPath);
             // The parser reads Dorbetra's manifest resources; this one is lent from the tests.
             ResolveEventHandler lend = (sender, e) => typeof(KeyboardTests).Assembly;
             AppDomain.CurrentDomain.ResourceResolve += lend;
             try
             {
-                Ui.Run(() =>
+                Ui.WithNewKeyboard(main =>
                 {
-                    DorbetraMain main = Ui.Start();
                     KeyPanel numeric = Ui.Field<KeyPanel>(main, "numericPanel");
                     KeyBase oldS = Ui.Key(main, 0x1F);
                     int count = numeric.Controls.Count;
@@ -117,7 +108,6 @@ namespace Dorbetra.Tests
                     Assert.False((bool)pageUp.Tag);
                     Assert.Same(numeric, f.Parent);
                     Assert.Equal(32.0, f.Left);
-                    main.Close();
                 });
             }
             finally

@@ -27,10 +27,8 @@ namespace Dorbetra.Tests
         [Fact]
         public void TheOpacitySliderSetsTheWindowsOpacityAndTheWindowHidesOnClose()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 Settings settings = OpenSettings(main);
                 Assert.Equal(0.6, settings.FormOpacity, 2);
                 Control slider = Ui.Field<Control>(settings, "opacitySlider");
@@ -43,17 +41,14 @@ namespace Dorbetra.Tests
                 Assert.False(settings.Visible || settings.IsDisposed);
                 Assert.Same(settings, OpenSettings(main));
                 Assert.Equal(0.1, settings.FormOpacity, 2);
-                main.Close();
             });
         }
 
         [Fact]
         public void APickedColourRepaintsTheKeyboardAndACancelledPickChangesNothing()
         {
-            File.Delete(Ui.ConfigPath);
-            Ui.Run(() =>
+            Ui.WithNewKeyboard(main =>
             {
-                DorbetraMain main = Ui.Start();
                 Settings settings = OpenSettings(main);
                 ColorDialog dialog = Ui.Field<ColorDialog>(settings, "colorDialog");
                 Control colorButton = Ui.Field<Control>(settings, "colorButton");
@@ -77,7 +72,6 @@ namespace Dorbetra.Tests
                     Assert.Equal(Color.FromArgb(200, 30, 30).ToArgb(), w.Parent.BackColor.ToArgb());
                     Assert.Equal(Color.FromArgb(200, 30, 30).ToArgb(), Ui.Shown((KeyBase)w).ToArgb());
                 }
-                main.Close();
             });
         }
 

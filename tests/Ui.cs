@@ -57,6 +57,18 @@ namespace Dorbetra.Tests
             return main;
         }
 
+        /// <summary>Starts the keyboard without a config file, hands it to test, then closes it.</summary>
+        public static void WithNewKeyboard(Action<DorbetraMain> test)
+        {
+            File.Delete(ConfigPath);
+            Run(() =>
+            {
+                DorbetraMain main = Start();
+                test(main);
+                main.Close();
+            });
+        }
+
         public static KeyBase Key(DorbetraMain main, int scanCode)
         {
             return Field<KeyBase[]>(main, "keyControls")[scanCode];
