@@ -142,7 +142,7 @@ namespace Zenvania.Controls.Design
                 TabControl.TabPage tc = host.CreateComponent(typeof(TabControl.TabPage), tabName) as TabControl.TabPage;
                 tc.Text = tabName;
 
-                _tc.Controls.Add(tc);
+                _tc.TabPages.Add(tc);
 
                 // SelectedIndex is reported as changing and then changed, with its old and new
                 // values, because adding a page can alter the selection.
@@ -157,11 +157,28 @@ namespace Zenvania.Controls.Design
             }
         }
 
-        // Remove a tab.  Only the designer host is looked up; no tab is
-        // removed.
+        // Remove the selected tab.  The designer host destroys the page,
+        // which takes it out of TabControl's Controls collection.
         private void RemoveTab(object sender, System.EventArgs ea)
         {
             IDesignerHost host = (IDesignerHost)GetService(typeof(IDesignerHost));
+
+            // With no page in place there is nothing to remove.
+            if (host != null && _tc.SelectedIndex != -1)
+            {
+                int origSelectedIndex = _tc.SelectedIndex;
+
+                this.RaiseComponentChanging(
+                    TypeDescriptor.GetProperties(
+                    _tc)[ "SelectedIndex" ]);
+
+                host.DestroyComponent(_tc.TabPages[origSelectedIndex]);
+
+                this.RaiseComponentChanged(
+                    TypeDescriptor.GetProperties(_tc)[ "SelectedIndex" ],
+                    origSelectedIndex,
+                    _tc.SelectedIndex);
+            }
         }
 
         // Get a new tab name.  We'll iterate from tabPage1 - ...n until
