@@ -244,6 +244,10 @@ namespace Zenvania.Controls
                     onScroll();
                 }
             }
+            internal void HandleMouseClick(MouseEventArgs e)
+            {
+                OnMouseClick(e);
+            }
             protected override void OnMouseMove(MouseEventArgs e)
             {
                 base.OnMouseMove(e);
@@ -571,6 +575,7 @@ namespace Zenvania.Controls
                 Point pt = PointToScreen(e.Location);
                 pt = scrollBar.PointToClient(pt);
                 MouseEventArgs newE = new MouseEventArgs(e.Button, e.Clicks, pt.X, pt.Y, e.Delta);
+                scrollBar.HandleMouseClick(newE);
             }
         }
 
