@@ -144,24 +144,81 @@ namespace Dorbetra.Tests
             Assert.Equal(Color.Red.ToArgb(), shown());
         }
 
+        /// <summary>A TabControl on a design surface, and its designer.</summary>
+        private static TabControlDesigner DesignedTabs(DesignSurface surface, out Zenvania.Controls.TabControl tabs)
+        {
+            IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+            tabs = (Zenvania.Controls.TabControl)host.CreateComponent(typeof(Zenvania.Controls.TabControl));
+            ((Form)host.RootComponent).Controls.Add(tabs);
+            return Assert.IsType<TabControlDesigner>(host.GetDesigner(tabs));
+        }
+
         [Fact]
-        public void TheDesignersAddTabVerbAddsTabPage1AndTabPage2()
+        public void TheDesignersAddTabVerbAddsTabPage1AndTabPage2AndSelectsTheNewPage()
         {
             Ui.Run(() =>
             {
                 DesignSurface surface = new DesignSurface(typeof(Form));
-                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-                Zenvania.Controls.TabControl tabs = (Zenvania.Controls.TabControl)host.CreateComponent(typeof(Zenvania.Controls.TabControl));
-                ((Form)host.RootComponent).Controls.Add(tabs);
-                TabControlDesigner designer = Assert.IsType<TabControlDesigner>(host.GetDesigner(tabs));
+                Zenvania.Controls.TabControl tabs;
+                TabControlDesigner designer = DesignedTabs(surface, out tabs);
                 designer.Verbs[0].Invoke();
                 designer.Verbs[0].Invoke();
                 Assert.Equal(2, tabs.TabPages.Count);
                 Assert.Equal("tabPage1", tabs.TabPages[0].Site.Name);
                 Assert.Equal("tabPage2", tabs.TabPages[1].Site.Name);
                 Assert.Equal("tabPage2", tabs.TabPages[1].Text);
+                Assert.Equal(1, tabs.SelectedIndex);
+                Assert.False(tabs.TabPages[0].Visible);
+                using (Bitmap bitmap = new Bitmap(tabs.Width, tabs.Height))
+                    tabs.DrawToBitmap(bitmap, new Rectangle(Point.Empty, tabs.Size));
+                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
                 Assert.Equal("ListViewDesigner", host.GetDesigner(host.CreateComponent(typeof(Zenvania.Controls.ListView))).GetType().Name);
                 surface.Dispose();
+            });
+        }
+
+        [Fact]
+        public void TheDesignersRemoveTabVerbRemovesTheSelectedPageAndDoesNothingWithoutOne()
+        {
+            Ui.Run(() =>
+            {
+                DesignSurface surface = new DesignSurface(typeof(Form));
+                Zenvania.Controls.TabControl tabs;
+                TabControlDesigner designer = DesignedTabs(surface, out tabs);
+                designer.Verbs[1].Invoke();
+                Assert.Equal(-1, tabs.SelectedIndex);
+                designer.Verbs[0].Invoke();
+                designer.Verbs[0].Invoke();
+                designer.Verbs[1].Invoke();
+                Assert.Equal(1, tabs.TabPages.Count);
+                Assert.Equal("tabPage1", tabs.TabPages[0].Site.Name);
+                Assert.Equal(0, tabs.SelectedIndex);
+                Assert.Null(surface.ComponentContainer.Components["tabPage2"]);
+                designer.Verbs[1].Invoke();
+                Assert.Equal(0, tabs.TabPages.Count);
+                Assert.Equal(-1, tabs.SelectedIndex);
+                surface.Dispose();
+            });
+        }
+
+        [Fact]
+        public void TheListViewHandsAClickOnItsScrollBarsDownArrowToTheBar()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form();
+                Zenvania.Controls.ListView list = new Zenvania.Controls.ListView();
+                list.Columns.Add("Row", 150);
+                for (int i = 1; i <= 40; ++i)
+                    list.Items.Add("Row " + i.ToString("00"));
+                form.Controls.Add(list);
+                form.Show();
+                Ui.Pump(50);
+                Zenvania.Controls.ListView.ScrollBar bar = Ui.Field<Zenvania.Controls.ListView.ScrollBar>(list, "scrollBar");
+                Ui.Call(list, "HandleMouseClick", At(bar.Left + bar.Width / 2, bar.Bottom - 5));
+                Assert.Equal(1, bar.Value);
+                Assert.Equal(1, Ui.Field<System.Windows.Forms.ListView>(list, "contListView").TopItem.Index);
+                form.Close();
             });
         }
 
