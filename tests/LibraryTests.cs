@@ -101,10 +101,13 @@ namespace Dorbetra.Tests
                 Ui.Call(tabs, "OnMouseClick", At(290, 5));
                 Assert.Equal(0, tabs.SelectedIndex);
 
-                tabs.SelectedIndex = 1;
-                tabs.Controls.Remove(second);
+                tabs.Controls.Remove(first);
                 Assert.Equal(0, tabs.SelectedIndex);
-                Assert.True(first.Visible);
+                Assert.True(second.Visible);
+                tabs.TabPages.Add(first);
+                tabs.Controls.Remove(first);
+                Assert.Equal(0, tabs.SelectedIndex);
+                Assert.True(second.Visible);
                 form.Close();
             });
         }

@@ -401,12 +401,10 @@ namespace Zenvania.Controls
         protected override void OnControlRemoved(ControlEventArgs e)
         {
             base.OnControlRemoved(e);
-            // After the last page is removed while selected, the selection moves to the new last
-            // page. When no pages remain, this becomes -1.
-            if (SelectedIndex == _TabPages.Count)
-            {
-                SelectedIndex = _TabPages.Count - 1;
-            }
+            // The selection is set again after any removal, so the page now at SelectedIndex is
+            // shown and the headers repaint. After the last page is removed while selected, the
+            // selection moves to the new last page. When no pages remain, this becomes -1.
+            SelectedIndex = Math.Min(SelectedIndex, _TabPages.Count - 1);
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
