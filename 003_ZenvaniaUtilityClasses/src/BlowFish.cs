@@ -14,6 +14,7 @@ namespace Zenvania.UtilityClasses
             if (blowFish5 != null)
             {
                 Module1.delete((void*)blowFish5);
+                bfish = null;
             }
         }
 
@@ -55,6 +56,7 @@ namespace Zenvania.UtilityClasses
                 if (blowFish5 != null)
                 {
                     Module1.delete((void*)blowFish5);
+                    bfish = null;
                 }
             }
         }
