@@ -14,9 +14,10 @@ namespace Dorbetra.Tests
         [Fact]
         public void APressedKeyIsHighlightedAndFadesBackOnRelease()
         {
+            KeyBase a = null;
             Ui.WithNewKeyboard(main =>
             {
-                KeyBase a = Ui.Key(main, A);
+                a = Ui.Key(main, A);
                 Ui.SendKey(A, true);
                 Ui.Pump(300);
                 Assert.Equal(Color.Black.ToArgb(), Ui.Shown(a).ToArgb());
@@ -26,7 +27,29 @@ namespace Dorbetra.Tests
                 Assert.NotEqual(KeyColour, Ui.Shown(a).ToArgb());
                 Ui.Pump(900);
                 Assert.Equal(KeyColour, Ui.Shown(a).ToArgb());
+
+                // Pressed again while a fade step waits for the window, the key stays highlighted,
+                // and the next release fades it back.
+                Ui.SendKey(A, true);
+                Ui.SendKey(A, false);
+                System.Threading.Thread.Sleep(50);
+                Ui.SendKey(A, true);
+                Ui.Pump(100);
+                Assert.Equal(Color.Black.ToArgb(), Ui.Shown(a).ToArgb());
+                Ui.SendKey(A, false);
+                Ui.Pump(1000);
+                Assert.Equal(KeyColour, Ui.Shown(a).ToArgb());
             });
+            // A fade still running when the window has closed ends without an error.
+            Exception error = null;
+            System.Threading.Thread fade = new System.Threading.Thread(() =>
+            {
+                try { Ui.Call(a, "SetBackground", Color.Gray); }
+                catch (Exception e) { error = e; }
+            });
+            fade.Start();
+            fade.Join();
+            Assert.Null(error);
         }
 
         [Fact]

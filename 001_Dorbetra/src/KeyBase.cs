@@ -73,6 +73,7 @@ namespace Dorbetra
         /// </summary>
         public void Highlight([MarshalAs(UnmanagedType.U1)] Boolean bHighlight)
         {
+            bHighlighted = bHighlight;
             if (bHighlight == true)
             {
                 Thread thread = rht;
@@ -81,8 +82,9 @@ namespace Dorbetra
                 {
                     if (thread.IsAlive)
                     {
-                        // Asks a fade that is still running to stop so it cannot overwrite the new
-                        // highlight; the short sleep gives it time to see the signal.
+                        // Asks a fade that is still running to stop; the short sleep gives it time
+                        // to see the signal. A step it has already sent is dropped by
+                        // SetBackground while the key is highlighted.
                         rhtStopEvent.Set();
                         Thread.Sleep(1);
                     }
@@ -96,6 +98,8 @@ namespace Dorbetra
             }
             else
             {
+                // A stop signal that an ended fade never saw must not cut the new one short.
+                rhtStopEvent.Reset();
                 ts = new ThreadStart(RemoveHighlightThread);
                 Thread thread = new Thread(ts);
                 rht = thread;
@@ -289,8 +293,8 @@ namespace Dorbetra
                 for (i = 0; i < 29; i++)
                 {
                     // Checks the stop signal without blocking, so a new press can cut the fade
-                    // short.
-                    if (rhtStopEvent.WaitOne(0, false))
+                    // short; a fade that a newer one has replaced stops too.
+                    if (rhtStopEvent.WaitOne(0, false) || rht != Thread.CurrentThread)
                     {
                         return;
                     }
@@ -313,12 +317,22 @@ namespace Dorbetra
         }
         protected void SetBackground(Color backColor)
         {
-            // Called from the fade thread, so drawing is sent to the UI thread.
+            // Called from the fade thread, so drawing is sent to the UI thread. Once the window
+            // has closed, the key takes no more calls and the step is dropped.
             if (this.InvokeRequired)
             {
-                this.Invoke(new SetBackgroundDelegate(this.SetBackground), new object[] {backColor});
+                try
+                {
+                    this.Invoke(new SetBackgroundDelegate(this.SetBackground), new object[] {backColor});
+                }
+                catch (InvalidOperationException)
+                {
+                }
                 return;
             }
+            // A key pressed again keeps its highlight.
+            if (bHighlighted)
+                return;
             backBrush.Color = backColor;
             Invalidate();
             Update();
