@@ -25,6 +25,13 @@ namespace Dorbetra.Tests
                 Assert.False(Ui.Key(main, 0x47).Parent.Visible);
                 Assert.Equal(Color.FromArgb(127, 127, 127).ToArgb(), w.Parent.BackColor.ToArgb());
                 Assert.Equal(Color.FromArgb(127, 127, 127).ToArgb(), Ui.Field<SolidBrush>(w, "backBrush").Color.ToArgb());
+
+                // A backspace key twice as wide as it is tall keeps its arrow at half its height.
+                KeyBase backspace = Ui.Key(main, 0x0E);
+                backspace.Width *= 2;
+                backspace.UpdateLayout();
+                RectangleF arrow = ((RectangularKeyWithGraphics)backspace).ShapePath.GetBounds();
+                Assert.InRange(arrow.Top + arrow.Height / 2, ((Control)backspace).Height / 2 - 2, ((Control)backspace).Height / 2 + 2);
             });
         }
 

@@ -46,8 +46,8 @@ namespace Dorbetra
                 num3 = 1f;
             }
             float num12 = num2 - 1f;
-            // The arrow's centre line uses half the inner width rather than the height.
-            float num13 = (float) (keyDesign.BorderWidth + num6 * 0.5 - 1);
+            // The arrow's centre line lies at half the inner height.
+            float num13 = (float) (keyDesign.BorderWidth + num5 * 0.5 - 1);
 
             halfHeight2 = num4 * 0.5;
             float num14 = (float) (num13 - halfHeight2);
