@@ -97,6 +97,9 @@ namespace Dorbetra.Tests
                 Ui.PressKeys(LCtrl, LAlt, Z);
                 Ui.PressKeys(LShift, LAlt, Z);
                 Assert.True(main.Transparent);
+                // The right Ctrl and Alt count as well.
+                Ui.PressKeys(0xE01D, 0xE038, LShift, Z);
+                Assert.False(main.Transparent);
             });
         }
 

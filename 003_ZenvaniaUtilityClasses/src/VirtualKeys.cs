@@ -12,6 +12,8 @@ namespace Zenvania.UtilityClasses
         VK_LSHIFT = 0xA0,
         VK_RSHIFT = 0xA1,
         VK_LCONTROL = 0xA2,
-        VK_LMENU = 0xA4
+        VK_RCONTROL = 0xA3,
+        VK_LMENU = 0xA4,
+        VK_RMENU = 0xA5
     }
 }
