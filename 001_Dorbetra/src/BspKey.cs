@@ -73,6 +73,7 @@ namespace Dorbetra
             graphicsPath.AddLine(num17, (float)num7, num12, num13);
 
             ShapePath = graphicsPath;
+            graphicsPath.Dispose();
 
            
 

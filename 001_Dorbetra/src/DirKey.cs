@@ -80,9 +80,11 @@ namespace Dorbetra
                 PointF pt = new Point((int)(right * 0.5), (int)(bottom * 0.5));
                 rotMatrix.RotateAt((float)(direction * 90.0), pt);
                 path.Transform(rotMatrix);
+                rotMatrix.Dispose();
             }
 
             ShapePath = path;
+            path.Dispose();
         }
     }
 }

@@ -50,8 +50,12 @@ namespace Dorbetra
             // The notch is cut from the region, so that area is neither painted nor clicked as
             // part of the key.
             Rectangle exRect = new Rectangle(0, 0, (int)enterLWidth - 1, (int)enterLHeight - 1);
-            region.Exclude(new Region(exRect));
+            using (Region notch = new Region(exRect))
+                region.Exclude(notch);
+            Region oldRegion = this.Region;
             this.Region = region;
+            if (oldRegion != null)
+                oldRegion.Dispose();
 
             // Border path
             GraphicsPath path = new GraphicsPath();
@@ -122,6 +126,7 @@ namespace Dorbetra
             path.AddLine(triangleX, triangleHighY, unit, eLY);
 
             ShapePath = path;
+            path.Dispose();
 
             TextPosition.X = (int)(width / 12.0 + stemRight);
             TextPosition.Y = (int)thickBottomY;

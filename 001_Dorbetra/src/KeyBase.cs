@@ -168,6 +168,7 @@ namespace Dorbetra
             backColor = keyDesign.BackColor;
             // UpdateDesign must run after keyDesign is assigned, because it reads the design's
             // colour.
+            backBrush.Dispose();
             backBrush = new SolidBrush(backColor);
             this.bInitialized = true;
             Invalidate();
@@ -184,6 +185,9 @@ namespace Dorbetra
             {
                 int lastIndex = keyDesign.BorderWidth;
 
+                if (BorderPaths != null)
+                    foreach (GraphicsPath old in BorderPaths)
+                        old.Dispose();
                 BorderPaths = new GraphicsPath[lastIndex];
                 int i = 0;
 
@@ -200,6 +204,7 @@ namespace Dorbetra
                         float xOffset = j;
                         matrix.Translate(xOffset, xOffset);
                         BorderPaths[i].Transform(matrix);
+                        matrix.Dispose();
                         i++;
                         j--;
                     }

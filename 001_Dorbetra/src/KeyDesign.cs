@@ -30,6 +30,8 @@ namespace Dorbetra
         /// </summary>
         public virtual void RecalcLayout(double dScale, string text, Size size, Graphics gr)
         {
+            if (_Font != null)
+                _Font.Dispose();
             _Font = new Font("Tahoma", (float)dScale, FontStyle.Bold, GraphicsUnit.Pixel);
 
             // A zero width or height skips the fit, leaving the font at dScale pixels and the
@@ -42,6 +44,7 @@ namespace Dorbetra
                 // gives 2, so the font height halves.
                 float fCoefficient = (float)(dWidth / (float)size.Width);
 
+                _Font.Dispose();
                 _Font = new Font("Tahoma", (float)((double)dScale / fCoefficient), FontStyle.Bold, GraphicsUnit.Pixel);
                 // Corner radius grows with scale: dScale 10 gives a radius of 15.
                 _curveRadius = (double)dScale * 1.5;

@@ -96,6 +96,7 @@ namespace Dorbetra
             // Every rectangle sits in one path with winding fill, so overlaps fill solidly.
             path.CloseFigure();
             ShapePath = path;
+            path.Dispose();
         }
     }
 }

@@ -25,6 +25,9 @@ namespace Dorbetra
 
                 uint i = 0;
                 int j = keyDesign.BorderWidth;
+                if (borderPaths != null)
+                    foreach (GraphicsPath old in borderPaths)
+                        old.Dispose();
                 borderPaths = new GraphicsPath[j];
 
                 if (0 < j)
@@ -90,10 +93,14 @@ namespace Dorbetra
             graphicsPath.AddArc(rectangleF3, 90f, 90f);
             graphicsPath.AddLine(0f, (float)num11, 0f, (float)d2);
             BorderPath = graphicsPath;
+            graphicsPath.Dispose();
         }
 
         protected override void Dispose(Boolean disposing)
         {
+            if (disposing && borderPaths != null)
+                foreach (GraphicsPath old in borderPaths)
+                    old.Dispose();
             base.Dispose(disposing);
         }
     }

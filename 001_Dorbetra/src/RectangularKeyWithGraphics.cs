@@ -24,6 +24,9 @@ namespace Dorbetra
                 int j;
                 int left = keyDesign.BorderWidth;
 
+                if (ShapePaths != null)
+                    foreach (GraphicsPath old in ShapePaths)
+                        old.Dispose();
                 ShapePaths = new GraphicsPath[left];
                 
                 GraphicsPath selfObj;
@@ -41,6 +44,7 @@ namespace Dorbetra
                         matrix.Translate(xOffset, xOffset);
                         selfObj = ShapePaths[i];
                         selfObj.Transform(matrix);
+                        matrix.Dispose();
                         i += 1;
                         j -= 1;
                     }

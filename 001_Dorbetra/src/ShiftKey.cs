@@ -64,6 +64,7 @@ namespace Dorbetra
             graphicsPath2.AddLine(num18, num13, num19, num13);        
             graphicsPath2.AddLine(num19, num13, num9, (float)num8);
             ShapePath = graphicsPath2;
+            graphicsPath2.Dispose();
             // Text starts half a margin past the arrow's right side.
             TextPosition.X = (int)((double)(num5 + num) + num5 * 0.5);
         }

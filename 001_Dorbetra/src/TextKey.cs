@@ -115,7 +115,7 @@ namespace Dorbetra
                     point.Y = num8;
                     graphics.DrawString(Words[left], keyDesign.Font, keyDesign.shapeBrushes[1], point);
                     num5 = point.Y;
-                    point.Y = (float)(size2.Height + num5);
+                    point.Y = (float)(size2.Height + padding.Top + num5);
                     left += 1;
 
                 }

@@ -102,6 +102,7 @@ namespace Dorbetra
 
             path2.Transform(mtx);
             ShapePath = path2;
+            path2.Dispose();
         }
     }
 }
