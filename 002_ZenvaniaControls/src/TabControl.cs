@@ -27,6 +27,12 @@ namespace Zenvania.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                borderPen.Dispose();
+                titlePen.Dispose();
+                titleBrush.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -117,6 +123,7 @@ namespace Zenvania.Controls
             // padding gives 68 x 25.
             Graphics g = this.CreateGraphics();
             SizeF s = g.MeasureString(pg.Text, Font);
+            g.Dispose();
             return new Size((int)s.Width + itemPadding.Horizontal, (int)s.Height + itemPadding.Vertical);
         }
 
@@ -184,6 +191,7 @@ namespace Zenvania.Controls
 
             // The text is offset by the same padding that CalcTabSize added.
             g.DrawString(tp.Text, Font, b, r.Left + itemPadding.Left, r.Top + itemPadding.Top);
+            b.Dispose();
         }
 
         private void DrawItemArea(Graphics g)
@@ -205,6 +213,7 @@ namespace Zenvania.Controls
             b = r.Bottom;
             int f = curveRadius;
             int t2 = f * 2;
+            p.Dispose();
             p = new GraphicsPath();
             // Up the left side, round both top corners with curveRadius, then down the right side.
             // CloseFigure adds the bottom. This relies on the tabs' Top being 0.
@@ -216,6 +225,7 @@ namespace Zenvania.Controls
             p.CloseFigure();
             g.FillPath(titleBrush, p);
             g.DrawPath(titlePen, p);           
+            p.Dispose();
         }
 
         private void DrawSelectedItemBackground(Graphics g)
@@ -242,7 +252,10 @@ namespace Zenvania.Controls
             //fill path
             Pen pe = new Pen(tp.BackColor);
             pe.Width = 1;
-            g.FillPath(new SolidBrush(tp.BackColor), p);
+            using (Brush brush = new SolidBrush(tp.BackColor))
+                g.FillPath(brush, p);
+            pe.Dispose();
+            p.Dispose();
         }
 
         private void DrawDividers(Graphics g)
@@ -267,13 +280,13 @@ namespace Zenvania.Controls
                 // The bottom line sits in the borderWidth gap between the header and the page.
                 g.DrawLine(borderPen, r.Left, r.Bottom + borderWidth - 1, r.Right, r.Bottom + borderWidth - 1);
             }
-            //drivers for selected page
-            if (selectedIndex != 0)
+            //drivers for selected page; with none selected (-1) every tab is drawn as unselected
+            if (selectedIndex > 0)
             {
                 r = CalcTabRect(selectedIndex);
                 DrawLeftDivider(g, r);
             }
-            if (selectedIndex != TabPages.Count - 1)
+            if (selectedIndex >= 0 && selectedIndex != TabPages.Count - 1)
             {
                 r = CalcTabRect(selectedIndex);
                 DrawRightDivider(g, r);
@@ -299,6 +312,7 @@ namespace Zenvania.Controls
             int t = curveRadius * 2;
             p.AddArc(r.Left, r.Top - 1, t, t, -180, 90);
             g.DrawPath(borderPen, p);
+            p.Dispose();
         }
 
         private void DrawRightDivider(Graphics g, Rectangle r)
@@ -308,6 +322,7 @@ namespace Zenvania.Controls
             p.AddArc(r.Right - t, r.Top - 1, t, t, -90, 90);
             p.AddLine(r.Right, curveRadius, r.Right, r.Bottom + borderWidth - 1);
             g.DrawPath(borderPen, p);
+            p.Dispose();
         }
 
         /// <summary>
@@ -409,6 +424,7 @@ namespace Zenvania.Controls
 
         protected override void OnMouseClick(MouseEventArgs e)
         {
+            base.OnMouseClick(e);
             int i = GetClickedItemIndex(e.Location);
             if (i == -1)
             {
@@ -494,8 +510,7 @@ namespace Zenvania.Controls
             {
                 if (this.Count > 0)
                 {
-                    TabControl.TabPage[] arrControl = arr as TabControl.TabPage[];
-                    this._Parent.Controls.CopyTo(arrControl, index);
+                    this._Parent.Controls.CopyTo(arr, index);
                 }
             }
 
