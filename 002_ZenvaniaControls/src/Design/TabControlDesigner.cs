@@ -116,6 +116,16 @@ namespace Zenvania.Controls.Design
             // Do nothing on double click
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            IComponentChangeService componentChangeService = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+            if (disposing && componentChangeService != null)
+            {
+                componentChangeService.ComponentRemoved -= new ComponentEventHandler(ComponentRemoved);
+            }
+            base.Dispose(disposing);
+        }
+
         // Handler for components removed from the form; no action is taken.
         private void ComponentRemoved(object sender, ComponentEventArgs cea)
         {
@@ -142,14 +152,19 @@ namespace Zenvania.Controls.Design
                 TabControl.TabPage tc = host.CreateComponent(typeof(TabControl.TabPage), tabName) as TabControl.TabPage;
                 tc.Text = tabName;
 
-                _tc.TabPages.Add(tc);
-
-                // SelectedIndex is reported as changing and then changed, with its old and new
-                // values, because adding a page can alter the selection.
+                // Controls and SelectedIndex are reported as changing before the page is added
+                // and as changed after it, SelectedIndex with its old and new values, because
+                // adding a page can alter the selection.
+                this.RaiseComponentChanging(
+                    TypeDescriptor.GetProperties(_tc)[ "Controls" ]);
                 this.RaiseComponentChanging(
                     TypeDescriptor.GetProperties(
                     _tc)[ "SelectedIndex" ]);
 
+                _tc.TabPages.Add(tc);
+
+                this.RaiseComponentChanged(
+                    TypeDescriptor.GetProperties(_tc)[ "Controls" ], null, null);
                 this.RaiseComponentChanged(
                     TypeDescriptor.GetProperties(_tc)[ "SelectedIndex" ],
                     origSelectedIndex,
@@ -197,11 +212,13 @@ namespace Zenvania.Controls.Design
                 h[c.Site != null ? c.Site.Name : c.Name] = null;
             }
 
-            // Now walk from 1..n until we find a value not in use.
+            // Now walk from 1..n until we find a value not in use, here or by any other
+            // component of the design, such as another tab control's page.
+            IContainer container = _tc.Site != null ? _tc.Site.Container : null;
             int i = 1;
             // The lowest unused number wins. With tabPage1 and tabPage3 present, this returns
             // tabPage2.
-            while (h.ContainsKey("tabPage" + i))
+            while (h.ContainsKey("tabPage" + i) || (container != null && container.Components["tabPage" + i] != null))
             {
                 i++;
             }
