@@ -59,6 +59,8 @@ namespace Zenvania.Controls
             r.Height -= 1;
             pe.Graphics.FillRectangle(s, r);
             pe.Graphics.DrawRectangle(p, r);
+            s.Dispose();
+            p.Dispose();
         }
 
         protected override void Dispose(bool disposing)

@@ -85,6 +85,8 @@ namespace Zenvania.Controls
             pe.Graphics.DrawLine(p, right, tcenter, right, bottom);
             pe.Graphics.DrawLine(p, right, bottom, left, bottom);
             pe.Graphics.DrawLine(p, left, bottom, left, tcenter);
+            s.Dispose();
+            p.Dispose();
         }
 
         protected override void Dispose(bool disposing)

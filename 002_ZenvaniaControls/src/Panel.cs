@@ -48,6 +48,7 @@ namespace Zenvania.Controls
             Rectangle r = ClientRectangle;
             r.Inflate(-borderWidth / 2, -borderWidth / 2);
             pe.Graphics.DrawRectangle(p, r);
+            p.Dispose();
         }
 
         protected override void Dispose(bool disposing)

@@ -137,6 +137,9 @@ namespace Zenvania.Controls
 
 
             pe.Graphics.DrawString(Text, Font, fillBrush, x, y);
+            fillBrush.Dispose();
+            bgBrush.Dispose();
+            pen.Dispose();
         
 		}
 

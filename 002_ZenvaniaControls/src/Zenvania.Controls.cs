@@ -306,6 +306,8 @@ namespace Zenvania.Controls
                 }
 
                 e.Graphics.FillRectangle(b, this.barRect.Left, buttonPos, barRect.Width, buttonHeight);
+                b.Dispose();
+                p.Dispose();
             }
             private void CalcLayout()
             {
@@ -348,7 +350,8 @@ namespace Zenvania.Controls
                 // The thumb height is the bar height split over the range, held between 5 px and
                 // Width / 2.2. Example: a 233 px bar over a range of 17 gives 13; a 38 px wide bar
                 // caps it at 17.
-                buttonHeight = virtualButtonHeight = barRect.Height / (maximum - minimum);
+                // A range of none, when every row fits, counts as one.
+                buttonHeight = virtualButtonHeight = barRect.Height / Math.Max(maximum - minimum, 1);
                 if (buttonHeight < 5)
                     buttonHeight = 5;
                 if (buttonHeight > barRect.Width / 2.2)
@@ -481,6 +484,7 @@ namespace Zenvania.Controls
                 e.Graphics.DrawRectangle(p, r);
                 Rectangle.Inflate(r, 1, 1);
             }
+            p.Dispose();
         }
         protected override void OnSizeChanged(EventArgs e)
         {
@@ -737,8 +741,8 @@ namespace Zenvania.Controls
             Rectangle rect = barRect;
             // The bar is widened by half its height on each side so a click at the far edge of a
             // rounded end reaches minimum or maximum. Example: a 200 x 20 slider has barRect (9,
-            // 0, 191, 20); inflated by 10 it starts at -1 with width 211, and X = 100 gives 101 /
-            // 211 of 0..99, truncated to 47.
+            // 0, 182, 20); inflated by 10 it starts at -1 with width 202, and X = 100 gives 101 /
+            // 202 of 0..99, truncated to 49.
             rect.Inflate(barRect.Height / 2, 0);
             float valueFrac = (float)(pt.X - rect.Left) / (float)rect.Width;
             value = (int)(minimum + valueFrac * (maximum - minimum));
@@ -799,7 +803,7 @@ namespace Zenvania.Controls
             leftPath.AddArc(lx, 0, ty, ty, 90.0f, 180.0f);
             rightPath.AddArc(rx - ty - 1, 0, ty, ty, -90.0f, 180.0f);
 
-            this.barRect = new Rectangle(lx + radius, 0, rx - radius, by);
+            this.barRect = new Rectangle(lx + radius, 0, rx - radius - (lx + radius), by);
         }
         /// <summary>
         /// Paints the parent's background and content into this control's area, shifted by the
@@ -846,11 +850,14 @@ namespace Zenvania.Controls
 			int barCenter;
 			
 			// Maps value over minimum + 1 .. maximum - 1 onto barRect with integer math. Example:
-			// barRect left 9, width 191, range 0..99 and value 33 give 9 + 191 * 32 / 97 = 72.
+			// barRect left 9, width 182, range 0..99 and value 33 give 9 + 182 * 32 / 97 = 69.
 			barCenter = this.barRect.Left + (this.barRect.Right - this.barRect.Left) * (this.value - (this.minimum + 1)) / (this.maximum - 1 - (this.minimum + 1));
 
 			Rectangle r = new Rectangle(barRect.Left, barRect.Top, barCenter - barRect.Left, barRect.Height);
 			pe.Graphics.FillRectangle( bodyBrush, r );
+			bgBrush.Dispose();
+			bodyBrush.Dispose();
+			framePen.Dispose();
         }
         #endregion
 
