@@ -30,7 +30,9 @@ namespace Dorbetra.Tests
             Slider slider = new Slider();
             slider.Size = new Size(200, 20);
             Ui.Call(slider, "OnMouseClick", At(100, 10));
-            Assert.Equal(47, slider.Value);
+            Assert.Equal(49, slider.Value);
+            Ui.Call(slider, "OnMouseClick", At(199, 10));
+            Assert.Equal(98, slider.Value);
             Ui.Call(slider, "OnMouseClick", At(-40, 10));
             Assert.Equal(0, slider.Value);
             Ui.Call(slider, "OnMouseClick", At(400, 10));
@@ -73,6 +75,10 @@ namespace Dorbetra.Tests
                 Assert.Equal(0, bar.Value);
                 Assert.Equal(6, scrolls);
                 form.Close();
+                // A range of none, as when every row of a list fits, still lays out.
+                bar = new Zenvania.Controls.ListView.ScrollBar();
+                bar.Maximum = 0;
+                bar.Bounds = new Rectangle(0, 0, 38, 300);
             });
         }
 
@@ -109,6 +115,21 @@ namespace Dorbetra.Tests
                 Assert.Equal(0, tabs.SelectedIndex);
                 Assert.True(second.Visible);
                 form.Close();
+
+                // Pages added straight to Controls, as designer code does, leave no selection;
+                // the control still paints, and its pages copy into any array that holds them.
+                tabs = new Zenvania.Controls.TabControl();
+                tabs.Bounds = new Rectangle(0, 0, 300, 200);
+                first = new Zenvania.Controls.TabControl.TabPage();
+                second = new Zenvania.Controls.TabControl.TabPage();
+                tabs.Controls.Add(first);
+                tabs.Controls.Add(second);
+                Assert.Equal(-1, tabs.SelectedIndex);
+                using (Bitmap bitmap = new Bitmap(tabs.Width, tabs.Height))
+                    tabs.DrawToBitmap(bitmap, new Rectangle(Point.Empty, tabs.Size));
+                object[] pages = new object[2];
+                tabs.TabPages.CopyTo(pages, 0);
+                Assert.Equal(new object[] { first, second }, pages);
             });
         }
 
@@ -172,6 +193,10 @@ namespace Dorbetra.Tests
                 Assert.Equal("tabPage2", tabs.TabPages[1].Text);
                 Assert.Equal(1, tabs.SelectedIndex);
                 Assert.False(tabs.TabPages[0].Visible);
+                // Another tab control's new page takes a name that no page of the design holds.
+                Zenvania.Controls.TabControl other;
+                DesignedTabs(surface, out other).Verbs[0].Invoke();
+                Assert.Equal("tabPage3", other.TabPages[0].Site.Name);
                 using (Bitmap bitmap = new Bitmap(tabs.Width, tabs.Height))
                     tabs.DrawToBitmap(bitmap, new Rectangle(Point.Empty, tabs.Size));
                 IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
