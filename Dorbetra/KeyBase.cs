@@ -226,7 +226,7 @@ namespace Dorbetra
         protected override void OnMouseClick(MouseEventArgs e)
         {
             // A click sends the key's scan code, cut to 16 bits.
-            Module1.SendKbdInput((UInt16)ScanCode);
+            NativeMethods.SendKbdInput((UInt16)ScanCode);
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)

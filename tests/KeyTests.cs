@@ -88,11 +88,11 @@ namespace Dorbetra.Tests
                 Ui.PressKeys(LCtrl, LAlt, LShift, Z);
                 Assert.False(main.Transparent);
                 Assert.True(titlePanel.Visible);
-                Assert.Equal(0u, Module1.GetWindowLong(main.Handle, GWL_EXSTYLE) & WS_EX_TRANSPARENT);
+                Assert.Equal(0u, NativeMethods.GetWindowLong(main.Handle, GWL_EXSTYLE) & WS_EX_TRANSPARENT);
                 Ui.PressKeys(LCtrl, LAlt, LShift, Z);
                 Assert.True(main.Transparent);
                 Assert.False(titlePanel.Visible);
-                Assert.Equal(WS_EX_TRANSPARENT, Module1.GetWindowLong(main.Handle, GWL_EXSTYLE) & WS_EX_TRANSPARENT);
+                Assert.Equal(WS_EX_TRANSPARENT, NativeMethods.GetWindowLong(main.Handle, GWL_EXSTYLE) & WS_EX_TRANSPARENT);
                 // Z with two of the three modifiers does not toggle.
                 Ui.PressKeys(LCtrl, LAlt, Z);
                 Ui.PressKeys(LShift, LAlt, Z);
