@@ -1,8 +1,6 @@
 namespace Zenvania.UtilityClasses
 {
-    using global::System;
-    using global::System.Runtime.CompilerServices;
-    using global::System.Runtime.InteropServices;
+    using System;
 
     public class BlowFish : IDisposable
     {
@@ -10,10 +8,9 @@ namespace Zenvania.UtilityClasses
 
         private unsafe void _ensureFreeOfNativeResources()
         {
-            CBlowFish* blowFish5 = bfish;
-            if (blowFish5 != null)
+            if (bfish != null)
             {
-                Module1.delete((void*)blowFish5);
+                NativeMethods.delete(bfish);
                 bfish = null;
             }
         }
@@ -21,21 +18,21 @@ namespace Zenvania.UtilityClasses
         public unsafe void Hex2Char(sbyte* szHex, byte* rch)
         {
             sbyte value;
-            *(sbyte*)rch = 0;
+            *rch = 0;
             int num = 0;
             do
             {
-                value = *(sbyte*)(num + (nint)szHex);
+                value = szHex[num];
                 // Subtracting 3 before the multiply folds in the '0' offset, since (r-3)*16+c
                 // equals r*16+(c-'0'). Letters use c-55, so 'A' gives 10. For "1F": 1, then
                 // 1*16+15 = 31.
                 if (value >= 48 && value <= 57)
                 {
-                    *(sbyte*)rch = (sbyte)((*rch - 3) * 16 + value);
+                    *rch = (byte)((*rch - 3) * 16 + value);
                 }
                 else if (value >= 65 && value <= 70)
                 {
-                    *(sbyte*)rch = (sbyte)(value + *rch * 16 - 55);
+                    *rch = (byte)(value + *rch * 16 - 55);
                 }
                 else
                 {
@@ -48,14 +45,13 @@ namespace Zenvania.UtilityClasses
             while (num < 2);
         }
 
-        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual unsafe void Dispose(bool disposing)
         {
             if (disposing)
             {
-                CBlowFish* blowFish5 = bfish;
-                if (blowFish5 != null)
+                if (bfish != null)
                 {
-                    Module1.delete((void*)blowFish5);
+                    NativeMethods.delete(bfish);
                     bfish = null;
                 }
             }

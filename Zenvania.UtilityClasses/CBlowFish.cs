@@ -1,7 +1,7 @@
 namespace Zenvania.UtilityClasses
 {
-    using global::System;
-    using global::System.Runtime.InteropServices;
+    using System;
+    using System.Runtime.InteropServices;
 
     /// <summary>
     /// The native cipher state that BlowFish points at. The wrapper only holds and frees it.
@@ -10,7 +10,7 @@ namespace Zenvania.UtilityClasses
     {
     }
 
-    internal static class Module1
+    internal static class NativeMethods
     {
         /// <summary>
         /// Frees native memory of the kind that Marshal.AllocHGlobal gives.
