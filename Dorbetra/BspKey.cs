@@ -19,58 +19,46 @@ namespace Dorbetra
             base.UpdateLayout();
             // An empty label means only the arrow is drawn.
             Text = "";
-            double halfHeight2;
             GraphicsPath graphicsPath = new GraphicsPath();
 
-            float num;
-            float num2;
-            float num3;
-            float num4;
-            float num5;
-            float num6;
-
-            double num7;
-            double num11 = ((Control)this).Width;
-            
-            num6 = (float) (num11 - (keyDesign.BorderWidth << 1));
-            double num10 = ((Control)this).Height;
-            num5 = (float) (num10 - (keyDesign.BorderWidth << 1));
-            num4 = (float) (num5 / 3.5);
-            num3 = num5 / 12f;
-            num2 = num6 / 6f;
-            num = (float) (num6 - num2 * 2);
+            float innerWidth = ((Control)this).Width - (keyDesign.BorderWidth << 1);
+            float innerHeight = ((Control)this).Height - (keyDesign.BorderWidth << 1);
+            float headSize = (float) (innerHeight / 3.5);
+            float thickness = innerHeight / 12f;
+            float margin = innerWidth / 6f;
+            float shaftLength = innerWidth - margin * 2;
 
             // Keeps the shaft at least one pixel thick on small keys.
-            if (num3 < 1f)
+            if (thickness < 1f)
             {
-                num3 = 1f;
+                thickness = 1f;
             }
-            float num12 = num2 - 1f;
+            float startX = margin - 1f;
             // The arrow's centre line lies at half the inner height.
-            float num13 = (float) (keyDesign.BorderWidth + num5 * 0.5 - 1);
+            float yMid = (float) (keyDesign.BorderWidth + innerHeight * 0.5 - 1);
 
-            halfHeight2 = num4 * 0.5;
-            float num14 = (float) (num13 - halfHeight2);
+            double halfHead = headSize * 0.5;
+            float headTopY = (float) (yMid - halfHead);
             
-            float num17 = (float)(num12 + num4);
+            float headX = startX + headSize;
             
-            graphicsPath.AddLine(num12, num13, num17, num14);
+            graphicsPath.AddLine(startX, yMid, headX, headTopY);
 
-            double halfHeight = num3 * 0.5;
-            float num15 = (float) (num13 - halfHeight);
-            graphicsPath.AddLine(num17, num14, num17, num15);
+            double halfThickness = thickness * 0.5;
+            float shaftTopY = (float) (yMid - halfThickness);
+            graphicsPath.AddLine(headX, headTopY, headX, shaftTopY);
 
-            float num16 = (float) (num12 + num);
-            graphicsPath.AddLine(num17, num15, num16, num15);
+            float endX = startX + shaftLength;
+            graphicsPath.AddLine(headX, shaftTopY, endX, shaftTopY);
             // This segment has zero length.
-            graphicsPath.AddLine(num16, num15, num16, num15);
-            float num18 = (float) (num13 + halfHeight);
-            graphicsPath.AddLine(num16, num18, num17, num18);
+            graphicsPath.AddLine(endX, shaftTopY, endX, shaftTopY);
+            float shaftBottomY = (float) (yMid + halfThickness);
+            graphicsPath.AddLine(endX, shaftBottomY, headX, shaftBottomY);
 
-            num7 = num13 + halfHeight2;
+            float headBottomY = (float) (yMid + halfHead);
 
-            graphicsPath.AddLine(num17, num18, num17, (float)num7);
-            graphicsPath.AddLine(num17, (float)num7, num12, num13);
+            graphicsPath.AddLine(headX, shaftBottomY, headX, headBottomY);
+            graphicsPath.AddLine(headX, headBottomY, startX, yMid);
 
             ShapePath = graphicsPath;
             graphicsPath.Dispose();

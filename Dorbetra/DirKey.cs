@@ -34,8 +34,8 @@ namespace Dorbetra
             // Graphics, draw arrow
             // Right and bottom within border
             float right, bottom, yMid;
-            right = (float)((float)((Control)this).Width - (float)(keyDesign.BorderWidth << 1) - 1.0);
-            bottom = (float)((float)((Control)this).Height - (float)(keyDesign.BorderWidth << 1) - 1.0);
+            right = (float)(((Control)this).Width - (keyDesign.BorderWidth << 1) - 1.0);
+            bottom = (float)(((Control)this).Height - (keyDesign.BorderWidth << 1) - 1.0);
             // A 59 by 35 area inside the border gives a 10 px head, a 2.9 px shaft and an arrow
             // from x 13.75 to 43.25, the middle half of the width.
             float H = (float)(bottom / 3.5);    // arrow head size
@@ -55,14 +55,14 @@ namespace Dorbetra
             // Arrow head
             double halfHead = H * 0.5;
             float headTopY = (float)(yMid - halfHead);
-            float headX = (float)((double)startX + (double)H);
+            float headX = startX + H;
             path.AddLine(startX, yMid, headX, headTopY);
 
             // Shaft
             double halfThickness = W * 0.5;
             float shaftTopY = (float)(yMid - halfThickness);
             path.AddLine(headX, headTopY, headX, shaftTopY);
-            float endX = (float)((double)startX + (double)rightX);
+            float endX = startX + rightX;
             path.AddLine(headX, shaftTopY, endX, shaftTopY);
             path.AddLine(endX, shaftTopY, endX, shaftTopY);
             float shaftBottomY = (float)(yMid + halfThickness);

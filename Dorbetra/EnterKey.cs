@@ -146,18 +146,14 @@ namespace Dorbetra
             h = (float)(e.Graphics.DpiY / 72.0 * h);
             pt.Y = (int)(pt.Y - h);
 
-            int i = 0;
             // One pass per border pixel, each shifted one pixel up-left with the next brush, so
             // shapeBrushes needs BorderWidth entries; a zero border draws no text.
-            if (0 < keyDesign.BorderWidth)
-            do
+            for (int i = 0; i < keyDesign.BorderWidth; ++i)
             {
                 e.Graphics.DrawString("Enter", keyDesign.Font, keyDesign.shapeBrushes[i], pt.X, pt.Y);
                 pt.X -= 1;
                 pt.Y -= 1;
-                ++i;
-            } while (i < keyDesign.BorderWidth);
-           
+            }
         }
 
         protected override void Dispose(bool disposing)

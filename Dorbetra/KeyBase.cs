@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -44,8 +43,7 @@ namespace Dorbetra
                 this.SetStyle(System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, true);
 
                 bInitialized = false;
-                Color c = Color.FromArgb(255,0, 0,0);
-                backBrush = new SolidBrush(c);
+                backBrush = new SolidBrush(Color.FromArgb(255,0, 0,0));
                 globals = new Globals();
 
                 rht = null;
@@ -71,16 +69,14 @@ namespace Dorbetra
         /// True shows the highlight at once; false starts a background thread that fades back to
         /// the normal colour.
         /// </summary>
-        public void Highlight([MarshalAs(UnmanagedType.U1)] Boolean bHighlight)
+        public void Highlight(Boolean bHighlight)
         {
             bHighlighted = bHighlight;
-            if (bHighlight == true)
+            if (bHighlight)
             {
-                Thread thread = rht;
-
-                if (thread != null)
+                if (rht != null)
                 {
-                    if (thread.IsAlive)
+                    if (rht.IsAlive)
                     {
                         // Asks a fade that is still running to stop; the short sleep gives it time
                         // to see the signal. A step it has already sent is dropped by
@@ -91,8 +87,7 @@ namespace Dorbetra
                 }
 
                 // Only the brush colour changes; the brush object is kept.
-                Color highlightColor = keyDesign.HighlightBrush.Color;
-                backBrush.Color = highlightColor;
+                backBrush.Color = keyDesign.HighlightBrush.Color;
                 Invalidate();
                 Update();
             }
@@ -101,11 +96,10 @@ namespace Dorbetra
                 // A stop signal that an ended fade never saw must not cut the new one short.
                 rhtStopEvent.Reset();
                 ts = new ThreadStart(RemoveHighlightThread);
-                Thread thread = new Thread(ts);
-                rht = thread;
+                rht = new Thread(ts);
                 // A background thread does not keep the process alive if the window closes
                 // mid-fade.
-                thread.IsBackground = true;
+                rht.IsBackground = true;
                 rht.Start();
             }
         }
@@ -157,15 +151,12 @@ namespace Dorbetra
         {
             Size size = new Size((int)(_Width * _Scale), (int)(_Scale * _Height));
             Point point = new Point((int)(_Left * _Scale), (int)(_Top * _Scale));
-            Rectangle rect = new Rectangle(point, size);
-            base.Bounds = rect;
-            return;
+            base.Bounds = new Rectangle(point, size);
         }
         public virtual void UpdateDesign()
         {
             Color backColor = keyDesign.BackColor;
             BackColor = backColor;
-            backColor = keyDesign.BackColor;
             // UpdateDesign must run after keyDesign is assigned, because it reads the design's
             // colour.
             backBrush.Dispose();
@@ -173,7 +164,6 @@ namespace Dorbetra
             this.bInitialized = true;
             Invalidate();
             this.Update();
-            return;
         }
         /// <summary>
         /// Stores one copy of the outline per border layer. Layer i is shifted by (BorderWidth-1-i)
@@ -183,34 +173,25 @@ namespace Dorbetra
         {
             set
             {
-                int lastIndex = keyDesign.BorderWidth;
+                int layers = keyDesign.BorderWidth;
 
                 if (BorderPaths != null)
                     foreach (GraphicsPath old in BorderPaths)
                         old.Dispose();
-                BorderPaths = new GraphicsPath[lastIndex];
-                int i = 0;
+                BorderPaths = new GraphicsPath[layers];
 
-                int j = lastIndex - 1;
-                int last = lastIndex - 1;
+                int last = layers - 1;
 
                 // With BorderWidth 3, layer 0 shifts by 2 and layer 1 by 1.
-                if (1 <= last)
+                for (int i = 0, j = last; i < last; i++, j--)
                 {
-                    do
-                    {
-                        BorderPaths[i] = (GraphicsPath)value.Clone();
-                        Matrix matrix = new Matrix();
-                        float xOffset = j;
-                        matrix.Translate(xOffset, xOffset);
-                        BorderPaths[i].Transform(matrix);
-                        matrix.Dispose();
-                        i++;
-                        j--;
-                    }
-                    while (i < last);
+                    BorderPaths[i] = (GraphicsPath)value.Clone();
+                    Matrix matrix = new Matrix();
+                    matrix.Translate(j, j);
+                    BorderPaths[i].Transform(matrix);
+                    matrix.Dispose();
                 }
-                BorderPaths[lastIndex - 1] = (GraphicsPath)value.Clone();
+                BorderPaths[last] = (GraphicsPath)value.Clone();
             }
             get
             {
@@ -220,7 +201,7 @@ namespace Dorbetra
 
         protected virtual void Invalidate()
         {
-            (this as Control).Invalidate();
+            base.Invalidate();
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
@@ -240,17 +221,9 @@ namespace Dorbetra
             // Layer 0 is the most shifted outline and is the one filled; every layer is then
             // stroked with its own pen.
             e.Graphics.FillPath(backBrush, BorderPaths[0]);
-            uint i = 0;
-            int j = keyDesign.BorderWidth;
-
-            if (0 < j)
+            for (int i = 0; i < keyDesign.BorderWidth; i++)
             {
-                do
-                {
-                    e.Graphics.DrawPath(keyDesign.borderPens[i], BorderPaths[i]);
-                    i += 1;
-                }
-                while ((int)i < j);
+                e.Graphics.DrawPath(keyDesign.borderPens[i], BorderPaths[i]);
             }
         }
 

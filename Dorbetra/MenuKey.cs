@@ -12,86 +12,72 @@ namespace Dorbetra
 
 
         /// <summary>
-        /// Draws a symbol from nine rectangles. The unit num is 1/32 of the inner width, and the
+        /// Draws a symbol from nine rectangles. The unit is 1/32 of the inner width, and the
         /// full height of 9 units is centred vertically.
         /// </summary>
         public override void UpdateLayout()
         {
             base.UpdateLayout();
             Text = "";
-            double num2;
-            double num3;
             GraphicsPath path = new GraphicsPath();
-            float num;
-            float num4;
-            float num5;
-            float num7;
-            float num8;
-            float num10;
-            float num11;
-            float num12;
-            float num14;
-            float num16;
-            int num13;
             int border = keyDesign.BorderWidth;
             // Inner size leaves one pixel plus the border on each side.
-            num13 = -1 - (border <<1);
-            num12 = ((Control)this).Width + num13;
-            num4 = num12 * 0.25f;
-            num = num4 * 0.125f;
-            num11 = num * 9;
-            num10 = (float)((num12 - num4) * 0.5);
-            num16 = (float)(((float)(((Control)this).Height + num13) - num11) * 0.5);
+            int sizeChange = -1 - (border <<1);
+            float innerWidth = ((Control)this).Width + sizeChange;
+            float symbolWidth = innerWidth * 0.25f;
+            float unit = symbolWidth * 0.125f;
+            float symbolHeight = unit * 9;
+            float left = (float)((innerWidth - symbolWidth) * 0.5);
+            float top = (float)((((Control)this).Height + sizeChange - symbolHeight) * 0.5);
             RectangleF rect;
             
             path.StartFigure();
 
             //1. Top rectangle
-            rect = new RectangleF(num10, num16, num4, num);
+            rect = new RectangleF(left, top, symbolWidth, unit);
             path.AddRectangle(rect);
-            num16 = (float)(num16 + num);
-            num14 = num * 2.0f;
+            top = top + unit;
+            float twoUnits = unit * 2.0f;
 
             //2.
-            rect = new RectangleF(num10, num16, num14, num);
+            rect = new RectangleF(left, top, twoUnits, unit);
             path.AddRectangle(rect);
-            num2 = (double)num10 + (double)num4;
-            num3 = (double)num * 2;
+            double right = (double)left + symbolWidth;
 
             //3.
-            rect = new RectangleF((float)(num2 - num3), num16, num14, num);
+            rect = new RectangleF((float)(right - twoUnits), top, twoUnits, unit);
             path.AddRectangle(rect);
 
             //4.
-            num16 = num16 + num;
-            rect = new RectangleF(num10, num16, num4,num);
+            top = top + unit;
+            rect = new RectangleF(left, top, symbolWidth, unit);
             path.AddRectangle(rect);
-            num16 = num16 + num;
-            num7 = num * 6;
+            top = top + unit;
+            float sideHeight = unit * 6;
 
             //5.
-            rect = new RectangleF(num10, num16, num, num7);
+            rect = new RectangleF(left, top, unit, sideHeight);
             // The side bars are 6 units tall.
             path.AddRectangle(rect);
 
             //6.
-            rect = new RectangleF((float)(num2 - num), num16, num, num7);
+            rect = new RectangleF((float)(right - unit), top, unit, sideHeight);
             path.AddRectangle(rect);
 
             //7.
-            num16 = num16 + num;
-            num5 = (float)(num4 - num * 4.0);
-            num8 = (float)(num10 + num3);
-            rect = new RectangleF(num8, num16, num5, num);
+            top = top + unit;
+            float barWidth = (float)(symbolWidth - unit * 4.0);
+            float barLeft = left + twoUnits;
+            rect = new RectangleF(barLeft, top, barWidth, unit);
             path.AddRectangle(rect);
 
             //8.
-            num16 = (float)(num16 + num3);
-            rect = new RectangleF(num8, num16, num5, num);
+            top = top + twoUnits;
+            rect = new RectangleF(barLeft, top, barWidth, unit);
             path.AddRectangle(rect);
 
             //9.
-            rect = new RectangleF((float)(num10 + num), (float)(num16 + num3), (float)(num4 - num3), num);
+            rect = new RectangleF(left + unit, top + twoUnits, symbolWidth - twoUnits, unit);
             path.AddRectangle(rect);
             // Every rectangle sits in one path with winding fill, so overlaps fill solidly.
             path.CloseFigure();

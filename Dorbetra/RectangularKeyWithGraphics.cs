@@ -21,37 +21,24 @@ namespace Dorbetra
         {
             set
             {
-                int j;
-                int left = keyDesign.BorderWidth;
+                int layers = keyDesign.BorderWidth;
 
                 if (ShapePaths != null)
                     foreach (GraphicsPath old in ShapePaths)
                         old.Dispose();
-                ShapePaths = new GraphicsPath[left];
+                ShapePaths = new GraphicsPath[layers];
                 
-                GraphicsPath selfObj;
-                int i = 0;
-                
-                int last = left - 1;
-                if (1 <= last)
+                int last = layers - 1;
+                for (int i = 0, j = last; i < last; i++, j--)
                 {
-                    j = left - 1;
-                    do
-                    {
-                        ShapePaths[i] = (GraphicsPath)value.Clone();
-                        Matrix matrix = new Matrix();
-                        float xOffset = j;
-                        matrix.Translate(xOffset, xOffset);
-                        selfObj = ShapePaths[i];
-                        selfObj.Transform(matrix);
-                        matrix.Dispose();
-                        i += 1;
-                        j -= 1;
-                    }
-                    while (i < last);
+                    ShapePaths[i] = (GraphicsPath)value.Clone();
+                    Matrix matrix = new Matrix();
+                    matrix.Translate(j, j);
+                    ShapePaths[i].Transform(matrix);
+                    matrix.Dispose();
                 }
 
-                ShapePaths[left - 1] = (GraphicsPath)value.Clone();
+                ShapePaths[last] = (GraphicsPath)value.Clone();
                 
             }
             get
@@ -64,41 +51,25 @@ namespace Dorbetra
         {
             base.OnPaint(e);
             Graphics graphics = e.Graphics;
-            uint border;
-            int borderWidth;
-            int Sub;
-            Point point;
-            int top;
             // The text is centred vertically; TextPosition sets only X.
             SizeF size = graphics.MeasureString(Text, keyDesign.Font);
-            point = TextPosition;
-            borderWidth = (int)((double)(size.Height));
-            top = (((Control)this).Height - borderWidth) / 2 + 1;
-            point.Y = (int)top;
+            Point point = TextPosition;
+            int textHeight = (int)size.Height;
+            point.Y = (((Control)this).Height - textHeight) / 2 + 1;
 
             point.X += keyDesign.BorderWidth;
             point.Y += keyDesign.BorderWidth;
 
-            border = 0;
-            if (0 < keyDesign.BorderWidth)
+            for (int layer = 0; layer < keyDesign.BorderWidth; layer++)
             {
-                do
-                {
-                    // Each later layer moves one pixel up and left, giving a stacked shadow built
-                    // from the shape brushes in order.
-                    graphics.FillPath(keyDesign.shapeBrushes[border], ShapePaths[border]);
-                    graphics.DrawString(Text, keyDesign.Font, keyDesign.shapeBrushes[border], point.X, point.Y);
+                // Each later layer moves one pixel up and left, giving a stacked shadow built
+                // from the shape brushes in order.
+                graphics.FillPath(keyDesign.shapeBrushes[layer], ShapePaths[layer]);
+                graphics.DrawString(Text, keyDesign.Font, keyDesign.shapeBrushes[layer], point.X, point.Y);
 
-                    Sub = point.X - 1;
-                    point.X = Sub;
-                    Sub = point.Y - 1;
-                    point.Y = (int)Sub;
-                    border += 1;
-                }
-                while (border < keyDesign.BorderWidth);
+                point.X -= 1;
+                point.Y -= 1;
             }
-
-           
         }
     }
 }
