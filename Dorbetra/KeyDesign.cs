@@ -42,12 +42,12 @@ namespace Dorbetra
                 double dWidth = sizeText.Width;
                 // Ratio of measured text width to target width, e.g. 120 px text in a 60 px key
                 // gives 2, so the font height halves.
-                float fCoefficient = (float)(dWidth / (float)size.Width);
+                float fCoefficient = (float)(dWidth / size.Width);
 
                 _Font.Dispose();
-                _Font = new Font("Tahoma", (float)((double)dScale / fCoefficient), FontStyle.Bold, GraphicsUnit.Pixel);
+                _Font = new Font("Tahoma", (float)(dScale / fCoefficient), FontStyle.Bold, GraphicsUnit.Pixel);
                 // Corner radius grows with scale: dScale 10 gives a radius of 15.
-                _curveRadius = (double)dScale * 1.5;
+                _curveRadius = dScale * 1.5;
             }
         }
 

@@ -170,8 +170,7 @@ namespace Dorbetra
         private void TitleForm_SizeChanged(object sender, EventArgs e)
         {
             // Keep the close button 4 px from the right edge; width 435 puts it at x 415.
-            int pos = -4 - btnClose.Width;
-            btnClose.Left = Width + pos;
+            btnClose.Left = Width - 4 - btnClose.Width;
             btnClose.Invalidate();
             btnClose.Update();
         }
@@ -201,12 +200,8 @@ namespace Dorbetra
             Control control = (Control)sender;
             // Points are kept in screen coordinates because both the label and the form raise
             // these events.
-            Point pt = control.PointToScreen(e.Location);
-
-            clickPt = pt;
-
-            pt = Location;
-            initialLocation = pt;
+            clickPt = control.PointToScreen(e.Location);
+            initialLocation = Location;
 
             Capture = true;
         }
@@ -217,17 +212,16 @@ namespace Dorbetra
             {
                 Control c = (Control)sender;
 
-                Point clickPt = c.PointToScreen(e.Location);
+                Point pointer = c.PointToScreen(e.Location);
 
-                Point pt;
-                pt = new Point();
+                Point pt = new Point();
                 // The new location is the start location plus pointer travel: start (100,50),
                 // click (130,60) and pointer (140,80) give (110,70).
-                int dx = initialLocation.X - this.clickPt.X;
-                pt.X = clickPt.X + dx;
+                int dx = initialLocation.X - clickPt.X;
+                pt.X = pointer.X + dx;
 
-                int dy = initialLocation.Y - this.clickPt.Y;
-                pt.Y = clickPt.Y + dy;
+                int dy = initialLocation.Y - clickPt.Y;
+                pt.Y = pointer.Y + dy;
 
                 Location = pt;
             }
@@ -242,8 +236,7 @@ namespace Dorbetra
         {
             // The main form's top-left follows the title's bottom-left on every move, including
             // moves not made by dragging.
-            Point pt = new Point(Left, Bottom);
-            mainForm.Location = pt;
+            mainForm.Location = new Point(Left, Bottom);
         }
 
         private void TitleForm_Activated(object sender, EventArgs e)
