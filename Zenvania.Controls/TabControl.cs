@@ -206,22 +206,17 @@ namespace Zenvania.Controls
             Rectangle r = CalcTabRect(tabCount - 1);
             r.Width = r.Width + r.X - 1;
             r.X = 0;
+            int left = r.Left;
+            int top = r.Top, right = r.Right, bottom = r.Bottom;
+            int diameter = curveRadius * 2;
             GraphicsPath p = new GraphicsPath();
-            int l = r.Left;
-            int t, ri = r.Right, b;
-            t = r.Top;
-            b = r.Bottom;
-            int f = curveRadius;
-            int t2 = f * 2;
-            p.Dispose();
-            p = new GraphicsPath();
             // Up the left side, round both top corners with curveRadius, then down the right side.
             // CloseFigure adds the bottom. This relies on the tabs' Top being 0.
-            p.AddLine(l, b, l, f);
-            p.AddArc(l, t, t2, t2, -180, 90);
-            p.AddLine(f, t, ri - f, t);
-            p.AddArc(ri - t2, t, t2, t2, -90, 90);
-            p.AddLine(ri, f, ri, b);
+            p.AddLine(left, bottom, left, curveRadius);
+            p.AddArc(left, top, diameter, diameter, -180, 90);
+            p.AddLine(curveRadius, top, right - curveRadius, top);
+            p.AddArc(right - diameter, top, diameter, diameter, -90, 90);
+            p.AddLine(right, curveRadius, right, bottom);
             p.CloseFigure();
             g.FillPath(titleBrush, p);
             g.DrawPath(titlePen, p);           
@@ -250,11 +245,8 @@ namespace Zenvania.Controls
             p.AddLine(r.Right, curveRadius, r.Right, r.Bottom + borderWidth);
             p.CloseFigure();
             //fill path
-            Pen pe = new Pen(tp.BackColor);
-            pe.Width = 1;
             using (Brush brush = new SolidBrush(tp.BackColor))
                 g.FillPath(brush, p);
-            pe.Dispose();
             p.Dispose();
         }
 
@@ -280,7 +272,7 @@ namespace Zenvania.Controls
                 // The bottom line sits in the borderWidth gap between the header and the page.
                 g.DrawLine(borderPen, r.Left, r.Bottom + borderWidth - 1, r.Right, r.Bottom + borderWidth - 1);
             }
-            //drivers for selected page; with none selected (-1) every tab is drawn as unselected
+            //dividers for selected page; with none selected (-1) every tab is drawn as unselected
             if (selectedIndex > 0)
             {
                 r = CalcTabRect(selectedIndex);

@@ -19,7 +19,7 @@ namespace Zenvania.Controls
         [DllImport("user32.dll")] public static extern bool EnableScrollBar(IntPtr hWnd, uint wSBflags, uint wArrows);
         [DllImport("user32.dll")] private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, UIntPtr wParam, IntPtr lParam); 
         [DllImport("user32.dll")] private static extern int SetScrollPos(IntPtr hWnd, uint nBar, int nPos, bool bRedraw); 
-        const int WM_VSCROLL = 276 + 1; 
+        const int WM_VSCROLL = 0x115; 
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ListView contListView;
@@ -277,7 +277,7 @@ namespace Zenvania.Controls
             protected override void OnPaint(PaintEventArgs e)
             {
                 Pen p = new Pen(border.Color);
-                p.Width = (float)border.Width;
+                p.Width = border.Width;
                 Rectangle r = new Rectangle(0, 0, Size.Width - 1, Size.Height - 1);
                 for (int i = 0; i < border.Width; i++)
                 {
@@ -477,7 +477,7 @@ namespace Zenvania.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             Pen p = new Pen(border.Color);
-            p.Width = (float)border.Width;
+            p.Width = border.Width;
             Rectangle r = new Rectangle(0, 0, Size.Width - 1, Size.Height - 1);
             for (int i = 0; i < border.Width; i++)
             {
@@ -588,7 +588,7 @@ namespace Zenvania.Controls
             contListView.Scrollable = true;
             // Runs once the list's handle exists, disabling and hiding its native vertical bar.
             EnableScrollBar(contListView.Handle, SB_VERT, ESB_DISABLE_BOTH); 
-            ShowScrollBar(contListView.Handle, 1/*SB_VERT*/, false);
+            ShowScrollBar(contListView.Handle, (int)SB_VERT, false);
         }
     }
 }
@@ -744,7 +744,7 @@ namespace Zenvania.Controls
             // 0, 182, 20); inflated by 10 it starts at -1 with width 202, and X = 100 gives 101 /
             // 202 of 0..99, truncated to 49.
             rect.Inflate(barRect.Height / 2, 0);
-            float valueFrac = (float)(pt.X - rect.Left) / (float)rect.Width;
+            float valueFrac = (float)(pt.X - rect.Left) / rect.Width;
             value = (int)(minimum + valueFrac * (maximum - minimum));
             if (value < minimum)
                 value = minimum;
@@ -837,7 +837,7 @@ namespace Zenvania.Controls
 			Pen framePen = new Pen( this.borderColor );
 			Brush bodyBrush = new SolidBrush( this.ForeColor );
 			Brush bgBrush = new SolidBrush( this.BackColor );
-			framePen.Width = (float)this.borderWidth;
+			framePen.Width = this.borderWidth;
 			pe.Graphics.FillPath( bgBrush, this.borderPath );
 			pe.Graphics.DrawPath( framePen, this.borderPath );
 			// The end caps are filled separately: the left one once value passes minimum, the

@@ -149,8 +149,8 @@ namespace Zenvania.Controls.Design
                 // create the tab and set as visible and text
                 string tabName = this.GetNewTabName();
                 // The same name serves as the component's site name and as its caption.
-                TabControl.TabPage tc = host.CreateComponent(typeof(TabControl.TabPage), tabName) as TabControl.TabPage;
-                tc.Text = tabName;
+                TabControl.TabPage page = host.CreateComponent(typeof(TabControl.TabPage), tabName) as TabControl.TabPage;
+                page.Text = tabName;
 
                 // Controls and SelectedIndex are reported as changing before the page is added
                 // and as changed after it, SelectedIndex with its old and new values, because
@@ -161,7 +161,7 @@ namespace Zenvania.Controls.Design
                     TypeDescriptor.GetProperties(
                     _tc)[ "SelectedIndex" ]);
 
-                _tc.TabPages.Add(tc);
+                _tc.TabPages.Add(page);
 
                 this.RaiseComponentChanged(
                     TypeDescriptor.GetProperties(_tc)[ "Controls" ], null, null);
